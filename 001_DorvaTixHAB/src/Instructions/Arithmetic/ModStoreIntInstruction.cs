@@ -1,0 +1,9 @@
+namespace DorvaTix.HAB.Instructions.Arithmetic
+{
+    /// <summary>
+    /// Empty placeholder class; it holds no members and does nothing yet.
+    /// </summary>
+    class ModStoreIntInstruction
+    {
+    }
+}
