@@ -1,8 +1,7 @@
 namespace DorvaTix.HAB
 {
-    using DorvaTix.DataCore;          using System;
+    using System;
     using System.Collections.Generic;        using System.Data;        using System.IO;              using System.Linq;        using System.Text;        using System.Xml;
-    using DorvaTix.HabCore;
 
     /// <summary>
     /// Raised when the import meets a new meta type; handlers run on the import's thread, so slow
