@@ -23,9 +23,10 @@ namespace DorvaTix.Data
         {
             Stream str = (this.OrignalSource as Stream);
 
+            // Undoing a growth cuts the stream back to its length before the change.
             if (this.IsAppend)
             {
-                return new SetLengthStreamUndoItem(str, this.Length);
+                return new SetLengthStreamUndoItem(str, str.Length);
             }
             else
             {

@@ -14,9 +14,10 @@ namespace DorvaTix.Data
             this.fBuffer = buffer;
             this.Offset = offset;
             this.Count = count;
-            // This is true only when Offset equals the stream's length at construction time. For
-            // example, Length 100 and Offset 100 gives true, and Offset 40 gives false.
-            this.IsAppend = ((Stream)this.OrignalSource).Length == this.Offset;
+            // This is true only when the write starts at the stream's end: its position equals its
+            // length at construction time. For example, Length 100 and Position 100 gives true, and
+            // Position 40 gives false. Offset is an index into buffer, not into the stream.
+            this.IsAppend = ((Stream)this.OrignalSource).Length == ((Stream)this.OrignalSource).Position;
         }
 
         /// <summary>
@@ -48,11 +49,11 @@ namespace DorvaTix.Data
         {
             Stream str = (this.OrignalSource as Stream);
 
-            // Undoing an append only needs the stream cut back to Offset. Any other write is
-            // handed to WriteToStreamUndoItem together with these args.
+            // Undoing an append only needs the stream cut back to its length before the write. Any
+            // other write is handed to WriteToStreamUndoItem together with these args.
             if (this.IsAppend)
             {
-                return new SetLengthStreamUndoItem(str, this.Offset);
+                return new SetLengthStreamUndoItem(str, str.Length);
             }
             else
             {

@@ -36,10 +36,11 @@ namespace DorvaTix.UndoSystem
             // else.
             caller.OnSetFocused(this);
             Object focused = Keyboard.FocusedElement;
+            String replaced = ((TextBox)focused).Text;
             ((TextBox)focused).Text = this.fValue;
-            // The restored text is registered with the store again. This call needs
-            // FocusedElement, so it must come before FocusedElement is cleared.
-            caller.AddTextUndoData(this.fValue, this.FocusedElement);
+            // The text it replaced is registered with the store, so the step can be run back. This
+            // call needs FocusedElement, so it must come before FocusedElement is cleared.
+            caller.AddTextUndoData(replaced, this.FocusedElement);
             this.FocusedElement = null;
         }
 

@@ -16,7 +16,6 @@ using DorvaTix.UndoSystem.Interfaces;
 
 namespace DorvaTix.UndoSystem
 {
-    public delegate void UndoStoreHandler(object sender, UndoStoreEventArgs e);
     [LicenseProvider(typeof(EncryptedLicenseProvider))]
     public class UndoStore : DependencyObject, IDisposable, IUndoManager 
     {

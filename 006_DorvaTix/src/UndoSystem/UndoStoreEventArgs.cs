@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace DorvaTix.UndoSystem
+{
+    /// <summary>
+    /// The event data of the UndoStore's and UndoHelper's events: the item concerned. A preview
+    /// listener cancels the step by setting IsCanceled.
+    /// </summary>
+    public class UndoStoreEventArgs : EventArgs
+    {
+        /// <param name="value">The item that is stored or run.</param>
+        /// <param name="list">The list the item goes to or comes from.</param>
+        public UndoStoreEventArgs(UndoItem value, IList<UndoItem> list)
+        {
+            Value = value;
+        }
+
+        public UndoItem Value { get; private set; }
+
+        public bool IsCanceled { get; set; }
+    }
+}
