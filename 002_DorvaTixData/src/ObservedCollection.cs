@@ -386,14 +386,12 @@ namespace DorvaTix.Data
     protected override void ClearItems()
     {
       base.ClearItems();
-      // The cascaded Reset is sent after the items are gone. OnCollectionChanged skips Reset, so
-      // this is the only cascaded Reset.
+      // The cascaded Reset is sent once, after the items are gone. OnCollectionChanged skips
+      // Reset, so this is the only cascaded Reset.
       NotifyCollectionChangedEventArgs args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
       CascadedCollectionChangedEventArgs e = new CascadedCollectionChangedEventArgs(this, args);
 
       EventEngine.OnCollectionChanged(this, e);
-
-      base.ClearItems();
     }
 
     protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
