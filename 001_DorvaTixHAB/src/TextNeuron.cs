@@ -1,0 +1,10 @@
+namespace DorvaTix.HAB
+{
+    /// <summary>
+    /// A neuron that holds a text.
+    /// </summary>
+    public class TextNeuron : Neuron
+    {
+        public string Text { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for AvalonDock 1.x, outside code that no package registry serves: a document panel,
+// here a plain ContentControl with no docking behaviour.
+using System.Windows.Controls;
+
+namespace AvalonDock
+{
+    public class DocumentContent : ContentControl
+    {
+    }
+}
