@@ -108,10 +108,6 @@ namespace VerbNetProvider {
             }
         }
     }
-}
-
-namespace VerbNetProvider {
-    
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
