@@ -106,10 +106,18 @@ namespace DorvaTix.UndoSystem
                         break;
                     case NotifyCollectionChangedAction.Reset:
                         // Items are appended in ResetList order after whatever the list holds at
-                        // this moment.
-                        foreach (var item in ResetList)
+                        // this moment, in one group, so that one redo step clears them again.
+                        caller.BeginUndoGroup();
+                        try
                         {
-                            List.Add(item);
+                            foreach (var item in ResetList)
+                            {
+                                List.Add(item);
+                            }
+                        }
+                        finally
+                        {
+                            caller.EndUndoGroup();
                         }
                         break;
                 }

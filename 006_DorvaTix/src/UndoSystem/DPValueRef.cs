@@ -97,9 +97,14 @@ namespace DorvaTix.UndoSystem
             if (obinding != null)
             {
                 Binding b = new Binding(obinding.Path.Path);
-                b.ElementName = obinding.ElementName;
-                b.Source = obinding.Source;
-                b.RelativeSource = obinding.RelativeSource;
+                // A binding takes only one of the three sources, so only the one that is set is
+                // copied.
+                if (obinding.ElementName != null)
+                    b.ElementName = obinding.ElementName;
+                if (obinding.Source != null)
+                    b.Source = obinding.Source;
+                if (obinding.RelativeSource != null)
+                    b.RelativeSource = obinding.RelativeSource;
                 b.BindsDirectlyToSource = obinding.BindsDirectlyToSource;
                 b.FallbackValue = obinding.FallbackValue;
                 b.Converter = obinding.Converter;

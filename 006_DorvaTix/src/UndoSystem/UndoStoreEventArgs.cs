@@ -4,7 +4,8 @@ using System.Collections.Generic;
 namespace DorvaTix.UndoSystem
 {
     /// <summary>
-    /// The event data of the UndoStore's and UndoHelper's events: the item concerned. A preview
+    /// The event data of the UndoStore's and UndoHelper's events: the item concerned and the list
+    /// it goes to or comes from (null for GetFocused and SetFocused). A preview
     /// listener cancels the step by setting IsCanceled.
     /// </summary>
     public class UndoStoreEventArgs : EventArgs
@@ -14,9 +15,12 @@ namespace DorvaTix.UndoSystem
         public UndoStoreEventArgs(UndoItem value, IList<UndoItem> list)
         {
             Value = value;
+            List = list;
         }
 
         public UndoItem Value { get; private set; }
+
+        public IList<UndoItem> List { get; private set; }
 
         public bool IsCanceled { get; set; }
     }

@@ -819,6 +819,7 @@ namespace DorvaTix.UndoSystem
             if (fUndoGroupStack.Count > 0)
             {
                 UndoItemGroup item = fUndoGroupStack.Pop();
+                fUniqueList.Pop();
                 // An empty group adds nothing, and a one-item group is added as that item alone.
                 if (item.Value.Count > 0)
                 {
@@ -828,7 +829,6 @@ namespace DorvaTix.UndoSystem
                     else
                         AddToUndoList(item, state);
                 }
-                fUniqueList.Pop();
             }
         }
         /// <summary>
