@@ -40,16 +40,16 @@ namespace DorvaTix.HAB.Designer
         // IEnumerator - Move to next position  
         public bool MoveNext()
         {
-            // From the initial -1 the first call moves to 0; a null ResponseFor throws here, while
-            // HasChildren treats null as empty.
-            ++Counter; return Counter < fOutput.ResponseFor.Count;
+            // From the initial -1 the first call moves to 0; a null ResponseFor is empty, as in
+            // HasChildren.
+            ++Counter; return fOutput.ResponseFor != null && Counter < fOutput.ResponseFor.Count;
         }
 
 
         // IEnumerator - Move to initial position  
         public void Reset() { Counter = -1; }
 
-        // IEnumerable - Get enumerator object  
-        public IEnumerator GetEnumerator() { return this; }
+        // IEnumerable - Get enumerator object, moved back to the start so each pass sees all items  
+        public IEnumerator GetEnumerator() { Reset(); return this; }
     }
 }

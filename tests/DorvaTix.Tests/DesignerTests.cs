@@ -23,6 +23,7 @@ namespace DorvaTix.Tests
             var output = new OutputPattern();
             var responses = new ResponsesForEnumerator(output);
             Assert.False(responses.HasChildren);
+            Assert.Empty(responses.Cast<object>());
             output.ResponseFor = new List<Neuron>();
             Assert.False(responses.HasChildren);
             Neuron a = new Neuron(), b = new Neuron();
@@ -30,6 +31,7 @@ namespace DorvaTix.Tests
             output.ResponseFor.Add(b);
             Assert.True(responses.HasChildren);
 
+            Assert.Equal(new object[] { a, b }, responses.Cast<object>());
             Assert.Equal(new object[] { a, b }, responses.Cast<object>());
             responses.Reset();
             Assert.Equal(new object[] { a, b }, responses.Cast<object>());
