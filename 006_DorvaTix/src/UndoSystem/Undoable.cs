@@ -39,19 +39,20 @@ namespace DorvaTix.UndoSystem
         /// </returns>
         public override bool Equals(object obj)
         {
-            // Equality and hashing use the wrapped value, so an Undoable compares equal to a plain
-            // T that holds the same value.
-            return this.fValue.Equals(obj);
+            // Equality and hashing use the wrapped value, so an Undoable compares equal to another
+            // Undoable or to a plain T that holds the same value.
+            Undoable<T> other = obj as Undoable<T>;
+            return Object.Equals(this.fValue, other != null ? other.fValue : obj);
         }
 
         public override int GetHashCode()
         {
-            return this.fValue.GetHashCode();
+            return this.fValue == null ? 0 : this.fValue.GetHashCode();
         }
 
         public override string ToString()
         {
-            return this.fValue.ToString();
+            return this.fValue == null ? String.Empty : this.fValue.ToString();
         }
         #endregion
 
