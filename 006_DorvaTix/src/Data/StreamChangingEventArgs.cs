@@ -20,7 +20,7 @@ namespace DorvaTix.Data
             // Stream.
             if ((orSource is Stream) == false)
             {
-                throw new ArgumentOutOfRangeException("Originator must be a Stream object", "orSource");
+                throw new ArgumentOutOfRangeException("orSource", "Originator must be a Stream object");
             }
         }
 

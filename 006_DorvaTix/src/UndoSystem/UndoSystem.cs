@@ -400,6 +400,7 @@ namespace DorvaTix.UndoSystem
             txtBase.Unloaded -= new RoutedEventHandler(TextBoxBase_Unloaded);
             txtBase.TextChanged -= new TextChangedEventHandler(TextBoxBase_TextChanged);
             RemoveUndoDataFor(sender, fUndoData);
+            RemoveUndoDataFor(sender, fRedoData);
         }
         /// <summary>
         /// Found when a FrameworkElement or a FrameworkContentElement has unloaded. 
@@ -408,14 +409,15 @@ namespace DorvaTix.UndoSystem
         private void FrameworkEl_Unloaded(object sender, RoutedEventArgs e)
         {
             DPValues items;
-            // Stops the monitors and drops the undo items that hold this element's data, so undo
-            // never targets an unloaded element.
+            // Stops the monitors and drops the undo and redo items that hold this element's data,
+            // so neither ever targets an unloaded element.
             if (fPrevValues.TryGetValue(sender as DependencyObject, out items))
             {
                 items.ClearMonitors();
                 fPrevValues.Remove(sender as DependencyObject);
             }            
             RemoveUndoDataFor(sender, fUndoData);
+            RemoveUndoDataFor(sender, fRedoData);
             if (sender is FrameworkElement)
                 ((FrameworkElement)sender).Unloaded -= new RoutedEventHandler(FrameworkEl_Unloaded);
             else if (sender is FrameworkContentElement)
@@ -855,7 +857,9 @@ namespace DorvaTix.UndoSystem
         /// </summary>
         void Data_PropertyChangingExternal(object sender, System.ComponentModel.PropertyChangingEventArgs e)
         {
-            if (CurrentState != UndoState.Blocked)
+            // A null or empty PropertyName, which stands for all properties, has no single value
+            // to store, so it is not recorded.
+            if (CurrentState != UndoState.Blocked && !String.IsNullOrEmpty(e.PropertyName))
             {
                 Type type = sender.GetType();
                 // Reads the value before the change through reflection. If PropertyName matches no
@@ -905,11 +909,17 @@ namespace DorvaTix.UndoSystem
         }
         private void Clean()
         {
-            // Stops every dependency property monitor that is still registered with this store.
+            // Stops every dependency property monitor that is still registered with this store,
+            // and unhooks and forgets the elements they were kept for.
             foreach (KeyValuePair<DependencyObject, DPValues> pair in fPrevValues)
             {
                 pair.Value.ClearMonitors();
+                if (pair.Key is FrameworkElement)
+                    ((FrameworkElement)pair.Key).Unloaded -= new RoutedEventHandler(FrameworkEl_Unloaded);
+                else if (pair.Key is FrameworkContentElement)
+                    ((FrameworkContentElement)pair.Key).Unloaded -= new RoutedEventHandler(FrameworkEl_Unloaded);
             }
+            fPrevValues.Clear();
         }        
       
         // Other local fields
