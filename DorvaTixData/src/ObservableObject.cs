@@ -11,7 +11,7 @@ namespace DorvaTix.Data
   /// </summary>
   public class ObservableObject : INotifyPropertyChanged, DorvaTix.UndoSystem.Interfaces.INotifyPropertyChanging, INotifyCollectionChanging, INotifyStreamChanging, IOnChanging
   {
-    private DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler FEvent_INotifyPropertyChanging_PropertyChanging;
+    private DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler fPropertyChanging;
     public event DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler PropertyChanging
     {
       add
@@ -19,13 +19,13 @@ namespace DorvaTix.Data
         // Lock-free subscribe. Delegates are immutable, so a combined one is built and swapped in
         // only if the field still holds the value read. Otherwise the loop retries with the newer
         // value.
-        var current = FEvent_INotifyPropertyChanging_PropertyChanging;
+        var current = fPropertyChanging;
         DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler next;
         do
         {
           next = current;
           var updated = (DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler)Delegate.Combine(next,value);
-          current = System.Threading.Interlocked.CompareExchange (ref FEvent_INotifyPropertyChanging_PropertyChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange (ref fPropertyChanging, updated, next);
         }
         while (!ReferenceEquals(current,next));
       }
@@ -33,19 +33,19 @@ namespace DorvaTix.Data
       {
         // Same compare-and-swap retry as add. Removing a handler that was never added leaves the
         // field unchanged.
-        var current = FEvent_INotifyPropertyChanging_PropertyChanging;
+        var current = fPropertyChanging;
         DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler next;
         do
         {
           next = current;
           var updated = (DorvaTix.UndoSystem.Interfaces.PropertyChangingEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyPropertyChanging_PropertyChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fPropertyChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
     }
     
-    private NotifyCollectionChangingEventHandler FEvent_INotifyCollectionChanging_CollectionChanging;
+    private NotifyCollectionChangingEventHandler fCollectionChanging;
     /// <summary>
     /// Add and remove use the same compare-and-swap loop as PropertyChanging.
     /// </summary>
@@ -53,83 +53,83 @@ namespace DorvaTix.Data
     {
       add
       {
-      var current = FEvent_INotifyCollectionChanging_CollectionChanging;
+      var current = fCollectionChanging;
       NotifyCollectionChangingEventHandler next;
         do
         {
           next = current;
           var updated = (NotifyCollectionChangingEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyCollectionChanging_CollectionChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCollectionChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
       remove
       {
-      var current = FEvent_INotifyCollectionChanging_CollectionChanging;
+      var current = fCollectionChanging;
       NotifyCollectionChangingEventHandler next;
         do
         {
           next = current;
           var updated = (NotifyCollectionChangingEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyCollectionChanging_CollectionChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCollectionChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
     }
     
-    private PropertyChangedEventHandler FEvent_INotifyPropertyChanged_PropertyChanged;
+    private PropertyChangedEventHandler fPropertyChanged;
     public event PropertyChangedEventHandler PropertyChanged
     {
       add
       {
-      var current = FEvent_INotifyPropertyChanged_PropertyChanged;
+      var current = fPropertyChanged;
       PropertyChangedEventHandler next;
         do
         {
           next = current;
           var updated = (PropertyChangedEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyPropertyChanged_PropertyChanged, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fPropertyChanged, updated, next);
         }
         while (!ReferenceEquals(current,next));
       }
       remove
       {
-      var current = FEvent_INotifyPropertyChanged_PropertyChanged;
+      var current = fPropertyChanged;
       PropertyChangedEventHandler next;
         do
         {
           next = current;
           var updated = (PropertyChangedEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyPropertyChanged_PropertyChanged, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fPropertyChanged, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
     }
     
-    private StreamChangingEventHandler FEvent_INotifyStreamChanging_StreamChanging;
+    private StreamChangingEventHandler fStreamChanging;
     public event StreamChangingEventHandler StreamChanging
     {
       add
       {
-      var current = FEvent_INotifyStreamChanging_StreamChanging;
+      var current = fStreamChanging;
         StreamChangingEventHandler next;
         do
         {
           next = current;
           var updated = (StreamChangingEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyStreamChanging_StreamChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fStreamChanging, updated, next);
         }
         while (!ReferenceEquals(current,next));
       }
       remove
       {
-      var current = FEvent_INotifyStreamChanging_StreamChanging;
+      var current = fStreamChanging;
         StreamChangingEventHandler next;
         do
         {
           next = current;
           var updated = (StreamChangingEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyStreamChanging_StreamChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fStreamChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
@@ -170,7 +170,7 @@ namespace DorvaTix.Data
     {
       // The handler is copied to a local first. A handler removed on another thread between the
       // check and the call then cannot leave a null to invoke.
-      var changed = FEvent_INotifyPropertyChanged_PropertyChanged;
+      var changed = fPropertyChanged;
 
       if (changed != null)
       {
@@ -193,10 +193,10 @@ namespace DorvaTix.Data
     /// </summary>
     void IOnChanging.OnPropertyChanging(DorvaTix.UndoSystem.Interfaces.PropertyChangingEventArgs e)
     {
-      var local_FEvent_INotifyPropertyChanging_PropertyChanging = FEvent_INotifyPropertyChanging_PropertyChanging;
-      if (null != local_FEvent_INotifyPropertyChanging_PropertyChanging)
+      var handler = fPropertyChanging;
+      if (null != handler)
       {
-        local_FEvent_INotifyPropertyChanging_PropertyChanging(this, e);
+        handler(this, e);
       }
     }
 
@@ -211,19 +211,19 @@ namespace DorvaTix.Data
 
     void IOnChanging.OnStreamChanging(DorvaTix.Data.StreamChangingEventArgs e)
     {
-      var local_FEvent_INotifyStreamChanging_StreamChanging = FEvent_INotifyStreamChanging_StreamChanging;
-      if (null != local_FEvent_INotifyStreamChanging_StreamChanging)
+      var handler = fStreamChanging;
+      if (null != handler)
       {
-        local_FEvent_INotifyStreamChanging_StreamChanging(this, e);
+        handler(this, e);
       }
     }
 
     protected virtual void OnCollectionChanging(DorvaTix.UndoSystem.Interfaces.CollectionChangingEventArgs e)
     {
-      var local_FEvent_INotifyCollectionChanging_CollectionChanging = FEvent_INotifyCollectionChanging_CollectionChanging;
-      if (null != local_FEvent_INotifyCollectionChanging_CollectionChanging)
+      var handler = fCollectionChanging;
+      if (null != handler)
       {
-        local_FEvent_INotifyCollectionChanging_CollectionChanging(this, e);
+        handler(this, e);
       }
     }
   }

@@ -89,30 +89,30 @@ namespace DorvaTix.Data
       Stream.Write(buffer, offset, count);
     }
 
-    private StreamChangingEventHandler FEvent_INotifyStreamChanging_StreamChanging;
+    private StreamChangingEventHandler fStreamChanging;
     public event StreamChangingEventHandler StreamChanging
     {
       add
       {
-        var current = FEvent_INotifyStreamChanging_StreamChanging;
+        var current = fStreamChanging;
         StreamChangingEventHandler next;
         do
         {
           next = current;
           var updated = (StreamChangingEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyStreamChanging_StreamChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fStreamChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
       remove
       {
-        var current = FEvent_INotifyStreamChanging_StreamChanging;
+        var current = fStreamChanging;
         StreamChangingEventHandler next;
         do
         {
           next = current;
           var updated = (StreamChangingEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyStreamChanging_StreamChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fStreamChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
@@ -123,7 +123,7 @@ namespace DorvaTix.Data
     /// </summary>
     protected virtual void InternalOnStreamChanging(StreamChangingEventArgs args)
     {
-      var handler = FEvent_INotifyStreamChanging_StreamChanging;
+      var handler = fStreamChanging;
       if (handler != null)
       {
         handler(this, args);

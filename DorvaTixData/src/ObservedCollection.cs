@@ -72,30 +72,30 @@ namespace DorvaTix.Data
       }
     }
 
-    private NotifyCollectionChangingEventHandler FEvent_INotifyCollectionChanging_CollectionChanging;
+    private NotifyCollectionChangingEventHandler fCollectionChanging;
     public event NotifyCollectionChangingEventHandler CollectionChanging
     {
       add
       {
-        var current = FEvent_INotifyCollectionChanging_CollectionChanging;
+        var current = fCollectionChanging;
         NotifyCollectionChangingEventHandler next;
         do
         {
           next = current;
           var updated = (NotifyCollectionChangingEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyCollectionChanging_CollectionChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCollectionChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
       remove
       {
-        var current = FEvent_INotifyCollectionChanging_CollectionChanging;
+        var current = fCollectionChanging;
         NotifyCollectionChangingEventHandler next;
         do
         {
           next = current;
           var updated = (NotifyCollectionChangingEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyCollectionChanging_CollectionChanging, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCollectionChanging, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
@@ -256,10 +256,10 @@ namespace DorvaTix.Data
     /// </summary>
     private void InternalOnCollectionChanging(CollectionChangingEventArgs args)
     {
-      var local_FEvent_INotifyCollectionChanging_CollectionChanging = FEvent_INotifyCollectionChanging_CollectionChanging;
-      if (null != local_FEvent_INotifyCollectionChanging_CollectionChanging)
+      var handler = fCollectionChanging;
+      if (null != handler)
       {
-        local_FEvent_INotifyCollectionChanging_CollectionChanging(this, args);
+        handler(this, args);
       }
       
       EventEngine.OnCollectionChanging(Owner as IOnChanging, args);
@@ -325,59 +325,59 @@ namespace DorvaTix.Data
     {
     }
 
-    private NotifyCascadedCollectionChangedEventHandler FEvent_ICascadedNotifyCollectionChanged_CascadedCollectionChanged;
+    private NotifyCascadedCollectionChangedEventHandler fCascadedCollectionChanged;
     public event NotifyCascadedCollectionChangedEventHandler CascadedCollectionChanged
     {
       add
       {
-        var current = FEvent_ICascadedNotifyCollectionChanged_CascadedCollectionChanged;
+        var current = fCascadedCollectionChanged;
         NotifyCascadedCollectionChangedEventHandler next;
         do
         {
           next = current;
           var updated = (NotifyCascadedCollectionChangedEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_ICascadedNotifyCollectionChanged_CascadedCollectionChanged, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCascadedCollectionChanged, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
       remove
       {
-        var current = FEvent_ICascadedNotifyCollectionChanged_CascadedCollectionChanged;
+        var current = fCascadedCollectionChanged;
         NotifyCascadedCollectionChangedEventHandler next;
         do
         {
           next = current;
           var updated = (NotifyCascadedCollectionChangedEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_ICascadedNotifyCollectionChanged_CascadedCollectionChanged, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCascadedCollectionChanged, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
     }
     
-    private CascadedPropertyChangedEventHandler FEvent_INotifyCascadedPropertyChanged_CascadedPropertyChanged;
+    private CascadedPropertyChangedEventHandler fCascadedPropertyChanged;
     public event CascadedPropertyChangedEventHandler CascadedPropertyChanged
     {
       add
       {
-        var current = FEvent_INotifyCascadedPropertyChanged_CascadedPropertyChanged;
+        var current = fCascadedPropertyChanged;
         CascadedPropertyChangedEventHandler next;
         do
         {
           next = current;
           var updated = (CascadedPropertyChangedEventHandler)Delegate.Combine(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyCascadedPropertyChanged_CascadedPropertyChanged, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCascadedPropertyChanged, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
       remove
       {
-        var current = FEvent_INotifyCascadedPropertyChanged_CascadedPropertyChanged;
+        var current = fCascadedPropertyChanged;
         CascadedPropertyChangedEventHandler next;
         do
         {
           next = current;
           var updated = (CascadedPropertyChangedEventHandler)Delegate.Remove(next, value);
-          current = System.Threading.Interlocked.CompareExchange(ref FEvent_INotifyCascadedPropertyChanged_CascadedPropertyChanged, updated, next);
+          current = System.Threading.Interlocked.CompareExchange(ref fCascadedPropertyChanged, updated, next);
         }
         while (!ReferenceEquals(current, next));
       }
@@ -411,7 +411,7 @@ namespace DorvaTix.Data
     /// </summary>
     public void OnCascadedCollectionChanged(CascadedCollectionChangedEventArgs args)
     {
-      var h = FEvent_ICascadedNotifyCollectionChanged_CascadedCollectionChanged;
+      var h = fCascadedCollectionChanged;
       if (h != null)
       {
         h(this, args);
@@ -420,7 +420,7 @@ namespace DorvaTix.Data
 
     public void OnCascadedPropertyChanged(CascadedPropertyChangedEventArgs args)
     {
-      var h = FEvent_INotifyCascadedPropertyChanged_CascadedPropertyChanged;
+      var h = fCascadedPropertyChanged;
       if (h != null)
       {
         h(this, args);
