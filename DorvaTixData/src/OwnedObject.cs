@@ -66,7 +66,7 @@ namespace DorvaTix.Data
     {
       get
       {
-        return Owner as object;
+        return Owner;
       }
       set
       {

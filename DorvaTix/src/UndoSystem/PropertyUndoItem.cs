@@ -18,9 +18,9 @@ namespace DorvaTix.UndoSystem
         {
             if (aValue != null)
             {
-                this.Value = ((PropertyChangingEventArgs)aValue).OldValue;
-                this.Source = ((PropertyChangingEventArgs)aValue).OrignalSource;
-                this.Property = ((PropertyChangingEventArgs)aValue).PropertyName;
+                this.Value = aValue.OldValue;
+                this.Source = aValue.OrignalSource;
+                this.Property = aValue.PropertyName;
             }
             else
             {

@@ -152,8 +152,7 @@ namespace DorvaTix.UndoSystem
             UIElement el = aSender as UIElement;
             if (el != null)
             {
-                IUndoManager value;
-                value = e.OldValue as IUndoManager;
+                IUndoManager value = e.OldValue as IUndoManager;
                 if (value != null)
                 {
                     // Moves the Undo and Redo bindings from the old manager to the new one.
@@ -236,8 +235,7 @@ namespace DorvaTix.UndoSystem
             List<DependencyObject> items = new List<DependencyObject>();
             // The matches are collected first, because SetMonitors leads to RemoveMonitor, which
             // can remove entries from fPrevValues while it is being enumerated.
-            Dictionary<DependencyObject, DPValues>.KeyCollection keys = fPrevValues.Keys;
-            foreach (DependencyObject obj in keys)
+            foreach (DependencyObject obj in fPrevValues.Keys)
             {
                 if (root.IsAncestorOf(obj))
                     items.Add(obj);
