@@ -1,7 +1,12 @@
 namespace DorvaTix.HAB
 {
     using System;
-    using System.Collections.Generic;        using System.Data;        using System.IO;              using System.Linq;        using System.Text;        using System.Xml;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.IO;
+    using System.Linq;
+    using System.Text;
+    using System.Xml;
 
     /// <summary>
     /// Raised when the import meets a new meta type; handlers run on the import's thread, so slow
