@@ -77,10 +77,9 @@ namespace DorvaTix.HAB
         }
 
         /// <summary>
-        /// Despite its name, this returns the frame to the case-frame pool that GetCaseFrame draws
-        /// from.
+        /// Returns the frame to the case-frame pool that GetCaseFrame draws from.
         /// </summary>
-        public void ReleaseLoopFrame(CaseFrame toRelease)
+        public void ReleaseCaseFrame(CaseFrame toRelease)
         {
             fCaseFrames.Push(toRelease);
         }

@@ -100,7 +100,7 @@ namespace DorvaTix.Tests
             Assert.IsType<CallFrame>(frames.GetCallFrame());
             Assert.Same(ifFrame, frames.GetIfFrame());
             var caseFrame = new CaseFrame();
-            frames.ReleaseLoopFrame(caseFrame);
+            frames.ReleaseCaseFrame(caseFrame);
             Assert.IsType<LoopedCallFrame>(frames.GetLoopFrame());
             Assert.Same(caseFrame, frames.GetCaseFrame());
             var untilFrame = new UntilCallFrame();
